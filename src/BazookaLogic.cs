@@ -1,0 +1,51 @@
+using Debug=UnityEngine.Debug;
+using UnityEngine;
+
+
+
+public class BazookaLogic : MonoBehaviour
+{
+    public int ExplosionRadius=5; 
+    public int damage=10; 
+    bool timerOn = false;
+    float timer;
+    public float ExplosionTime;
+    float duration;
+
+      SphereCollider coll; 
+
+      void Start()
+      {
+        // Lifetime scales with the first frame's delta: 0.02 s times ExplosionTime 50 gives about
+        // 1 s.
+        duration = Time.deltaTime*ExplosionTime;
+        coll = GetComponent<SphereCollider>();
+      }
+
+      void Update(){
+        if(timerOn){
+            timer += Time.deltaTime;
+            if(timer > duration){
+                Destroy(this.gameObject);
+            }
+        }
+      }
+
+      /// <summary>
+      /// On hitting a wall or enemy, the collider grows ExplosionRadius times, the rocket stops and
+      /// the removal timer starts.
+      /// </summary>
+      private void OnCollisionEnter(Collision collision) {
+        if(collision.gameObject.tag=="Wall" || collision.gameObject.tag=="Enemy"){
+          Debug.Log(coll.radius);
+          coll.radius = coll.radius*ExplosionRadius;
+          Debug.Log(coll.radius);
+          Vector3 v;
+          v.x = 0;
+          v.y = 0;
+          v.z = 0;
+          GetComponent<Rigidbody>().velocity = v;
+          timerOn = true;
+        }
+      }
+}
