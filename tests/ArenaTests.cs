@@ -139,8 +139,7 @@ public class ArenaTests : SceneTest
         Assert.DoesNotContain(enemy.gameObject, Engine.Objects);
     }
 
-    Image Bar => (Image)typeof(PlayerHealthBar).GetField("healthSprite", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-        .GetValue(player.GetComponent<PlayerHealthBar>());
+    static Image Bar => GameObject.Find("HealthBar").GetComponent<Image>();
 
     [Fact]
     public void AnEnemyBulletHurtsThePlayerAndLeavesAnExplosion()
