@@ -10,7 +10,7 @@ namespace UnityEngine
         internal static readonly HashSet<string> pressed = new();
 
         public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
-        public static float GetAxisRaw(string axisName) => axes.GetValueOrDefault(axisName);
+        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool GetKeyDown(string name) => pressed.Contains(name);
         public static bool GetButtonDown(string buttonName) => pressed.Contains(buttonName);
 

@@ -1,5 +1,6 @@
 // A plain stand-in for the Unity engine, not Unity: colliders, bodies, contacts and the queries that the scripts make.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -121,9 +122,11 @@ namespace UnityEngine
     public static class Physics
     {
         public static bool CheckSphere(Vector3 position, float radius, int layerMask) =>
-            Engine.Colliders.Any(c => (layerMask >> c.gameObject.layer & 1) != 0 && c.Overlaps(position, radius));
+            On(layerMask).Any(c => c.Overlaps(position, radius));
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) =>
-            Engine.Colliders.Any(c => (layerMask >> c.gameObject.layer & 1) != 0 && c.Crosses(origin, origin + direction.normalized * maxDistance));
+            On(layerMask).Any(c => c.Crosses(origin, origin + direction.normalized * maxDistance));
+
+        static IEnumerable<Collider> On(int layerMask) => Engine.Colliders.Where(c => (layerMask >> c.gameObject.layer & 1) != 0);
     }
 }
