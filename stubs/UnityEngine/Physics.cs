@@ -87,7 +87,7 @@ namespace UnityEngine
             var bottom = transform.position.y - Half.y;
             transform.position += motion;
             isGrounded = false;
-            foreach (var other in Engine.Colliders.ToList())
+            foreach (var other in Engine.All<Collider>())
             {
                 var top = other.transform.position.y + other.Half.y;
                 if (other.gameObject == gameObject || bottom < top - 1e-4f || !Overlaps(other)) continue;
@@ -127,6 +127,6 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) =>
             On(layerMask).Any(c => c.Crosses(origin, origin + direction.normalized * maxDistance));
 
-        static IEnumerable<Collider> On(int layerMask) => Engine.Colliders.Where(c => (layerMask >> c.gameObject.layer & 1) != 0);
+        static IEnumerable<Collider> On(int layerMask) => Engine.All<Collider>().Where(c => (layerMask >> c.gameObject.layer & 1) != 0);
     }
 }

@@ -184,7 +184,7 @@ namespace UnityEngine
 
         internal static double Now => frame * (double)Time.deltaTime;
         internal static IEnumerable<GameObject> Live => Objects.Where(o => o.activeSelf);
-        internal static IEnumerable<Collider> Colliders => Live.SelectMany(o => o.components).OfType<Collider>();
+        internal static IEnumerable<T> All<T>() => Live.SelectMany(o => o.components).OfType<T>();
 
         internal static void Schedule(MonoBehaviour owner, double delay, Action run) => timers.Add((owner, Now + delay, run));
 
@@ -197,7 +197,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            var behaviours = Live.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            var behaviours = All<MonoBehaviour>().ToList();
             foreach (var behaviour in behaviours) behaviour.Begin();
             foreach (var behaviour in behaviours) behaviour.Call("Update");
             for (int i; (i = timers.FindIndex(t => t.due <= Now + 1e-6)) >= 0;)
@@ -212,7 +212,7 @@ namespace UnityEngine
                 var body = o.GetComponent<Rigidbody>();
                 if (body != null) o.transform.position += body.velocity * Time.deltaTime;
             }
-            var colliders = Colliders.ToList();
+            var colliders = All<Collider>().ToList();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
