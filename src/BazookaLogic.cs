@@ -32,11 +32,11 @@ public class BazookaLogic : MonoBehaviour
       }
 
       /// <summary>
-      /// On hitting a wall or enemy, the collider grows ExplosionRadius times, the rocket stops and
+      /// On first hitting a wall or enemy, the collider grows ExplosionRadius times, the rocket stops and
       /// the removal timer starts.
       /// </summary>
       private void OnCollisionEnter(Collision collision) {
-        if(collision.gameObject.tag=="Wall" || collision.gameObject.tag=="Enemy"){
+        if(!timerOn && (collision.gameObject.tag=="Wall" || collision.gameObject.tag=="Enemy")){
           Debug.Log(coll.radius);
           coll.radius = coll.radius*ExplosionRadius;
           Debug.Log(coll.radius);

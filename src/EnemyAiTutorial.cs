@@ -42,7 +42,7 @@ public class EnemyAiTutorial : MonoBehaviour
     private void Update() {
         playerInSightRange = Physics.CheckSphere(transform.position,sightRange,whatIsPlayer);
         playerInAttackRange = Physics.CheckSphere(transform.position,attackRange,whatIsPlayer);
-        if(agent.velocity.magnitude <= 1e-1){
+        if(agent.velocity.magnitude > 1e-1){
             mAnimator.SetBool("Walk", true);
             mAnimator.SetBool("Idle", false);
             mAnimator.SetBool("Shoot", false);

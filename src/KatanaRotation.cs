@@ -55,7 +55,7 @@ public class KatanaRotation : MonoBehaviour
         }else{
           fake = false;
           timer = 0;
-          rotation = player.transform.rotation.y;
+          rotation = 0;
         }
       }
     }

@@ -46,9 +46,9 @@ public class SpawnerController : MonoBehaviour
     void SpawnObjects(){
         int GenNow = BaseNumOfSpawns;
         if(GameObject.FindGameObjectsWithTag("Enemy").Length+BaseNumOfSpawns > Limit){
-            // Near the cap, spawns the remaining room plus one: 60 enemies with Limit 64 gives
-            // GenNow 5.
-            GenNow = Limit-GameObject.FindGameObjectsWithTag("Enemy").Length + 1;
+            // Near the cap, spawns only the remaining room: 60 enemies with Limit 64 gives
+            // GenNow 4.
+            GenNow = Limit-GameObject.FindGameObjectsWithTag("Enemy").Length;
         }else{
             // The batch grows only while room remains, for example 2 becomes 4 with SapawnedMul 2.
             BaseNumOfSpawns*=SapawnedMul;

@@ -45,6 +45,7 @@ public class ArenaTests : SceneTest
     public void ARocketStopsAndGrowsOnTheEnemyItHurts()
     {
         var enemy = Enemy(0, -5);
+        Enemy(3, -5);
         Fire(2);
         var rocket = Assert.Single(Named("Rocket(Clone)"));
         Run(20);
@@ -105,6 +106,7 @@ public class ArenaTests : SceneTest
         Run(10);
         var toPlayer = (new Vector3(0, 1.5f, 0) - new Vector3(0, 1, -9)).normalized;
         Assert.True(Near(new Vector3(0, 1, -9) + toPlayer * 0.7f, enemy.transform.position));
+        Assert.True(enemy.GetComponent<Animator>().GetBool("Walk"));
     }
 
     [Fact]
@@ -117,6 +119,7 @@ public class ArenaTests : SceneTest
         Assert.True(Near(enemy.transform.forward * 32, bullet.velocity));
         for (int i = 0; i < 49; i++, Run(1)) shots.UnionWith(Named("EnemyBullet(Clone)"));
         Assert.Single(shots);
+        Assert.True(enemy.GetComponent<Animator>().GetBool("Idle"));
         Run(2);
         Assert.Single(Named("EnemyBullet(Clone)"));
         Assert.DoesNotContain(Named("EnemyBullet(Clone)")[0], shots);
@@ -197,7 +200,7 @@ public class ArenaTests : SceneTest
         crates.ByRound = false;
         crates.WhenNone = true;
         Run(3);
-        Assert.Equal(6, GameObject.FindGameObjectsWithTag("Enemy").Length);
+        Assert.Equal(5, GameObject.FindGameObjectsWithTag("Enemy").Length);
         Assert.Single(GameObject.FindGameObjectsWithTag("LootBox"));
     }
 }
