@@ -1,4 +1,3 @@
-using Debug=UnityEngine.Debug;
 using UnityEngine;
 
 
@@ -40,11 +39,7 @@ public class BazookaLogic : MonoBehaviour
           Debug.Log(coll.radius);
           coll.radius = coll.radius*ExplosionRadius;
           Debug.Log(coll.radius);
-          Vector3 v;
-          v.x = 0;
-          v.y = 0;
-          v.z = 0;
-          GetComponent<Rigidbody>().velocity = v;
+          GetComponent<Rigidbody>().velocity = Vector3.zero;
           timerOn = true;
         }
       }

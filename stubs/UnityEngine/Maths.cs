@@ -14,6 +14,8 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public static Vector3 zero => new Vector3(0, 0, 0);
+
         internal float this[int i]
         {
             get => i == 0 ? x : i == 1 ? y : z;
