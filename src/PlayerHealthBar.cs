@@ -24,7 +24,7 @@ public class PlayerHealthBar :  MonoBehaviour
         Debug.Log("Player.health " + Player.health.ToString());
         Debug.Log("maxHealth " + maxHealth.ToString());
 
-        float newFillAmount = (float)Player.health/(float)maxHealth;
+        float newFillAmount = (float)Player.health/maxHealth;
         Debug.Log("newFillAmount " + newFillAmount.ToString());
         healthSprite.fillAmount = newFillAmount;
     }
