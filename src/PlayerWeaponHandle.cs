@@ -60,15 +60,15 @@ public class PlayerWeaponHandle : MonoBehaviour
         // Fires TotalTrabucoPellets pellets per click.
         for(int ii = 0; ii < TotalTrabucoPellets; ii++)
         {
-            Quaternion test = transform.rotation;
-            test.y += Random.Range(-spreadFactor,spreadFactor);
-            test.x += Random.Range(-spreadFactor,spreadFactor);
+            Quaternion spreadRotation = transform.rotation;
+            spreadRotation.y += Random.Range(-spreadFactor,spreadFactor);
+            spreadRotation.x += Random.Range(-spreadFactor,spreadFactor);
             // Each pellet's direction is -forward offset by up to spreadFactor on each axis; the
             // speed scales with that vector's length.
-            Vector3 test2 = -transform.forward-new Vector3(Random.Range(-spreadFactor,spreadFactor),Random.Range(-spreadFactor,spreadFactor),Random.Range(-spreadFactor,spreadFactor));
+            Vector3 direction = -transform.forward-new Vector3(Random.Range(-spreadFactor,spreadFactor),Random.Range(-spreadFactor,spreadFactor),Random.Range(-spreadFactor,spreadFactor));
             Rigidbody clone;
-            clone = Instantiate(TrabucoBullet,transform.position+ transform.up,test);
-            clone.velocity = test2 * TrabucoBulletSpeed;
+            clone = Instantiate(TrabucoBullet,transform.position+ transform.up,spreadRotation);
+            clone.velocity = direction * TrabucoBulletSpeed;
         }
     }
 }
