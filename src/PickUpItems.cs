@@ -6,7 +6,7 @@ public class PickUpItems : MonoBehaviour
     GameObject player;
     int WeaponId;
 
-    PlayerWeaponHandle playerWeaponcomp;
+    PlayerWeaponHandle playerWeapon;
 
     public GameObject RPGPrefab;
     public GameObject TrabukoPrefab;
@@ -18,7 +18,7 @@ public class PickUpItems : MonoBehaviour
         // PlayerWeaponHandle's cases.
         WeaponId = Random.Range(1,4);
         // Needs a PlayerObj with PlayerWeaponHandle in the scene when the crate starts.
-        playerWeaponcomp = player.GetComponent<PlayerWeaponHandle>();
+        playerWeapon = player.GetComponent<PlayerWeaponHandle>();
         
     }
     // Update is called once per frame
@@ -29,37 +29,37 @@ public class PickUpItems : MonoBehaviour
 
     private void OnCollisionEnter(Collision collision) {
         if(collision.gameObject.tag == "Player"){
-            Transform anotherItemObject;
+            Transform weaponModel;
             switch(WeaponId)
             {    
                 case 1:
                     // The chained Find needs an RPGPrfe child on the player before default can be
                     // looked up.
-                    anotherItemObject = collision.gameObject.transform.Find("RPGPrfe").Find("default");
-                    if(anotherItemObject != null)
+                    weaponModel = collision.gameObject.transform.Find("RPGPrfe").Find("default");
+                    if(weaponModel != null)
                     {
-                        anotherItemObject.gameObject.GetComponent<Renderer>().enabled = true;
+                        weaponModel.gameObject.GetComponent<Renderer>().enabled = true;
                     }
                     break;
                 case 2:
-                    anotherItemObject = collision.gameObject.transform.Find("RPGPrfe").Find("default");
-                    if(anotherItemObject != null)
+                    weaponModel = collision.gameObject.transform.Find("RPGPrfe").Find("default");
+                    if(weaponModel != null)
                     {
-                        anotherItemObject.gameObject.GetComponent<Renderer>().enabled = true;
+                        weaponModel.gameObject.GetComponent<Renderer>().enabled = true;
                     }
                     break;
                 case 3:
-                    anotherItemObject = collision.gameObject.transform.Find("RPGPrfe").Find("default");
-                    if(anotherItemObject != null)
+                    weaponModel = collision.gameObject.transform.Find("RPGPrfe").Find("default");
+                    if(weaponModel != null)
                     {
-                        anotherItemObject.gameObject.GetComponent<Renderer>().enabled = true;
+                        weaponModel.gameObject.GetComponent<Renderer>().enabled = true;
                     }
                     break;
             }
             // The crate's id replaces whatever weapon the player held, and the crate is then
             // removed.
-            playerWeaponcomp.WeaponId = WeaponId;
-            Debug.Log(playerWeaponcomp.WeaponId);
+            playerWeapon.WeaponId = WeaponId;
+            Debug.Log(playerWeapon.WeaponId);
             Destroy(this.gameObject);
         }
     }
