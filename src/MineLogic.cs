@@ -8,7 +8,7 @@ public class MineLogic : MonoBehaviour
     float timer;
     public int ExplosionRadius=2;
     public float ExplosionTime=2f;
-    float expl_timer;
+    float explosionTimer;
     float duration;
 
     // Start is called before the first frame update
@@ -23,8 +23,8 @@ public class MineLogic : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-      expl_timer += Time.deltaTime;
-      if(expl_timer > ExplosionTime){
+      explosionTimer += Time.deltaTime;
+      if(explosionTimer > ExplosionTime){
         this.transform.localScale = new Vector3(10, 10, 10);
       }
       timer += Time.deltaTime;
