@@ -14,7 +14,7 @@ public class KatanaRotation : MonoBehaviour
     public float vertical=0;
     float h;
     float v;
-    bool fake;
+    bool swinging;
     
 
     // Start is called before the first frame update
@@ -34,17 +34,17 @@ public class KatanaRotation : MonoBehaviour
 
 
       if(Input.GetKeyDown("space")){
-        fake = true;
+        swinging = true;
       }
-      if(fake){
-        FakeAnim();
+      if(swinging){
+        Swing();
         Debug.Log("timer" + timer.ToString());
       }
       // Yaw follows the mouse turn minus the swing angle; the fixed 90 on Z keeps the blade rolled
       // sideways.
       transform.rotation = Quaternion.Euler( 0, -rotation + turn.x, 90);
     }
-    void FakeAnim(){
+    void Swing(){
       timer += Time.deltaTime;
 
       // The swing starts 0.6 s after space and sweeps at 400 degrees per second to 180, taking
@@ -53,7 +53,7 @@ public class KatanaRotation : MonoBehaviour
         if(rotation < 180){
           rotation += Time.deltaTime * 400;
         }else{
-          fake = false;
+          swinging = false;
           timer = 0;
           rotation = 0;
         }
