@@ -50,7 +50,7 @@ public class ArenaTests : SceneTest
         var rocket = Assert.Single(Named("Rocket(Clone)"));
         Run(20);
         Assert.Equal(40, enemy.health);
-        Assert.True(Near(new Vector3(0, 0, 0), rocket.GetComponent<Rigidbody>().velocity));
+        Assert.True(Near(Vector3.zero, rocket.GetComponent<Rigidbody>().velocity));
         Assert.Equal(5, rocket.GetComponent<SphereCollider>().radius);
     }
 

@@ -28,7 +28,7 @@ namespace UnityEngine
         }
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-        public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : new Vector3(0, 0, 0);
+        public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);

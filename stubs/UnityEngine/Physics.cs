@@ -13,7 +13,7 @@ namespace UnityEngine
         /// <summary>Whether the sphere at center overlaps this collider.</summary>
         internal virtual bool Overlaps(Vector3 center, float radius)
         {
-            var gap = new Vector3(0, 0, 0);
+            var gap = Vector3.zero;
             for (int i = 0; i < 3; i++)
                 gap[i] = Math.Max(Math.Abs(center[i] - transform.position[i]) - Half[i], 0);
             return gap.magnitude < radius;
